@@ -637,19 +637,40 @@ public class GameControllerScript : MonoBehaviour {
 
 					// These thresholds are checked against this run's score, not the best score.
 					if(scoreInt >= 50){
-						AppleStoreUtil.SetAchievements("YOUR_ACHIEVEMENT_ID_50", 100.0f);//Win 50 points
+						GooglePlayServicesUtil.SetAchievements(Constants.ANDROID_ACHIEVEMENT_WHITE, 100.0f);//Win 50 points
 					}
 					if(scoreInt >= 100){
-						AppleStoreUtil.SetAchievements("YOUR_ACHIEVEMENT_ID_100", 100.0f);//Win 100 points
+						GooglePlayServicesUtil.SetAchievements(Constants.ANDROID_ACHIEVEMENT_BRONZE, 100.0f);//Win 100 points
 					}
 					if(scoreInt >= 250){
-						AppleStoreUtil.SetAchievements("YOUR_ACHIEVEMENT_ID_250", 100.0f);//Win 250 points
+						GooglePlayServicesUtil.SetAchievements(Constants.ANDROID_ACHIEVEMENT_SILVER, 100.0f);//Win 250 points
 					}
 					if(scoreInt >= 500){
-						AppleStoreUtil.SetAchievements("YOUR_ACHIEVEMENT_ID_500", 100.0f);//Win 500 points
+						GooglePlayServicesUtil.SetAchievements(Constants.ANDROID_ACHIEVEMENT_GOLD, 100.0f);//Win 500 points
 					}
 					if(scoreInt >= 1000){
-						AppleStoreUtil.SetAchievements("YOUR_ACHIEVEMENT_ID_1000", 100.0f);//Win 1000 points
+						GooglePlayServicesUtil.SetAchievements(Constants.ANDROID_ACHIEVEMENT_PLATINUM, 100.0f);//Win 1000 points
+					}
+				}
+#endregion
+#region Game Center
+				if(Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.tvOS){
+					AppleStoreUtil.SetScore(maxScore, maxCrashes);
+
+					if(scoreInt >= 50){
+						AppleStoreUtil.SetAchievements(Constants.IOS_ACHIEVEMENT_WHITE, 100.0f);//Win 50 points
+					}
+					if(scoreInt >= 100){
+						AppleStoreUtil.SetAchievements(Constants.IOS_ACHIEVEMENT_BRONZE, 100.0f);//Win 100 points
+					}
+					if(scoreInt >= 250){
+						AppleStoreUtil.SetAchievements(Constants.IOS_ACHIEVEMENT_SILVER, 100.0f);//Win 250 points
+					}
+					if(scoreInt >= 500){
+						AppleStoreUtil.SetAchievements(Constants.IOS_ACHIEVEMENT_GOLD, 100.0f);//Win 500 points
+					}
+					if(scoreInt >= 1000){
+						AppleStoreUtil.SetAchievements(Constants.IOS_ACHIEVEMENT_PLATINUM, 100.0f);//Win 1000 points
 					}
 				}
 #endregion

@@ -11,7 +11,7 @@ public class GooglePlayServicesUtil
 {
     /// <summary>
     /// Rival scores above the local best, keyed by score value; null when the leaderboard is empty.
-    /// Nothing shown here reads this table.
+    /// ScoresScripts reads it on Android to announce rivals.
     /// </summary>
     public static Dictionary<long, Player> scores;
 

@@ -16,10 +16,12 @@ public class ScoresScripts : MonoBehaviour
 
     private void Start()
     {
-        // Only iOS and tvOS fill the rival table here, so on other platforms only the new-record
-        // message can show.
+        // iOS and tvOS take the Game Center rival table and Android the Play Games one; on other
+        // platforms only the new-record message can show.
         if (Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.tvOS)
             scores = AppleStoreUtil.scores;
+        else if (Application.platform == RuntimePlatform.Android)
+            scores = GooglePlayServicesUtil.scores;
 
         maxScore = CustomPlayerPrefs.GetInt(Constants.MAX_SCORE);
         languageManager = LanguageManager.Instance;
