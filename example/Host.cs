@@ -73,7 +73,8 @@ public static class Host
         var game = GameObject.Find("GameController")?.GetComponent<GameControllerScript>();
         if (game == null && new[] { "score", "coin", "crash", "double" }.Contains(words[0]))
             words[0] = "no run in scene " + SceneManager.GetActiveScene().name;
-        var count = words.Length > 1 && words[0] != "click" ? float.Parse(words[1], CultureInfo.InvariantCulture) : 0f;
+        float count;
+        float.TryParse(words.Length > 1 ? words[1] : "", NumberStyles.Float, CultureInfo.InvariantCulture, out count);
         switch (words[0])
         {
             case "click":

@@ -236,6 +236,7 @@ namespace UnityEngine
             Time.time = Time.deltaTime = 0f;
             Time.timeScale = 1f;
             AudioListener.volume = 1f;
+            Application.version = "1.0";
             Social.Reset();
             Advertisements.Advertisement.hasVideo = true;
             AppLovin.ready = false;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -30,5 +31,38 @@ public class GameServiceTests : GameTest
 
         Run("score 1");
         Assert.Equal("#1 ANN", Shown("player"));
+    }
+
+    [Fact]
+    public void NoMessageBeforeAnyBestIsStored()
+    {
+        Start("--rival", "Ann=3");
+        Run("click startButton", "score 3");
+        Assert.Equal("", Shown("player"));
+    }
+
+    [Theory]
+    [InlineData("Android", Constants.ANDROID_LEADERBOARD_HIGH_SCORES)]
+    [InlineData("IPhonePlayer", Constants.IOS_LEADERBOARD_HIGH_SCORES)]
+    public void RivalTableKeepsTheFirstNamedRivalOfEachScoreAboveTheBest(string platform, string board)
+    {
+        var android = platform == "Android";
+        AppleStoreUtil.scores = GooglePlayServicesUtil.scores = new Dictionary<long, Player>();
+        PlayerPrefs.SetInt(Constants.MAX_SCORE, 10);
+        Start("--platform", platform);
+        Assert.Null(android ? GooglePlayServicesUtil.scores : AppleStoreUtil.scores);
+
+        Social.PutScore(board, "a", "Ann", 5);
+        Social.PutScore(board, "b", "Bob", 30);
+        Social.PutScore(board, "c", "Cid", 30);
+        Social.PutScore(board, "d", null, 40);
+        if (android)
+            GooglePlayServicesUtil.Authenticate();
+        else
+            AppleStoreUtil.Authenticate();
+        var table = android ? GooglePlayServicesUtil.scores : AppleStoreUtil.scores;
+        Assert.Equal(new long[] { 30 }, table.Keys);
+        Assert.Equal("Bob", table[30].GetName());
+        Assert.Equal(2, table[30].GetRank());
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -39,6 +40,30 @@ public abstract class GameTest : IDisposable
     {
         foreach (var command in commands)
             Host.Execute(command);
+    }
+
+    /// <summary>
+    /// Loads the Game scene again, as the game's own reload buttons do.
+    /// </summary>
+    protected static void Reload()
+    {
+        SceneManager.LoadScene("Game");
+        Run("wait 0");
+    }
+
+    /// <summary>
+    /// Ends the run at once, with the given game-over offer: 0 to 2 continue, 3 reward video, 4 rate,
+    /// 5 gift, 6 new whale, 7 and 8 none.
+    /// </summary>
+    protected static void CrashWithOffer(int offer)
+    {
+        var seed = 0;
+        do
+            UnityEngine.Random.InitState(++seed);
+        while (UnityEngine.Random.Range(0, 9) != offer);
+        UnityEngine.Random.InitState(seed);
+        Game.currentShake = 0f;
+        Run("crash");
     }
 
     protected static GameControllerScript Game

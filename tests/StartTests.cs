@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 public class StartTests : GameTest
@@ -30,6 +31,6 @@ public class StartTests : GameTest
         Start("--screen", screen);
 
         Assert.Equal(size, Camera.main.orthographicSize);
-        Assert.Equal(new Vector2(width, height), GameObject.Find("CanvasScaleScript").GetComponent<UnityEngine.UI.CanvasScaler>().referenceResolution);
+        Assert.Equal(new Vector2(width, height), GameObject.Find("CanvasScaleScript").GetComponent<CanvasScaler>().referenceResolution);
     }
 }
