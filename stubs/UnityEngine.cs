@@ -486,18 +486,17 @@ namespace UnityEngine
     {
     }
 
+    /// <summary>
+    /// Nothing plays or moves here: sounds and animations only take their calls.
+    /// </summary>
     public class AudioSource : Behaviour
     {
-        public bool isPlaying;
-
         public void Play()
         {
-            isPlaying = true;
         }
 
         public void Stop()
         {
-            isPlaying = false;
         }
     }
 
@@ -508,22 +507,12 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        private readonly Dictionary<string, bool> parameters = new Dictionary<string, bool>();
-
         public void SetBool(string name, bool value)
         {
-            parameters[name] = value;
-        }
-
-        public bool GetBool(string name)
-        {
-            bool value;
-            return parameters.TryGetValue(name, out value) && value;
         }
 
         public void SetTrigger(string name)
         {
-            parameters[name] = true;
         }
     }
 
