@@ -79,11 +79,11 @@ namespace UnityEngine.SocialPlatforms.GameCenter
 {
     public class GameCenterPlatform
     {
-        public static bool completionBanner;
-
+        /// <summary>
+        /// No banner can be drawn here.
+        /// </summary>
         public static void ShowDefaultAchievementCompletionBanner(bool value)
         {
-            completionBanner = value;
         }
     }
 }

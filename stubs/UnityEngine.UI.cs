@@ -53,11 +53,6 @@ namespace UnityEngine.UI
 
     public class Button : Behaviour
     {
-        /// <summary>
-        /// The button that has the focus.
-        /// </summary>
-        public static Button selected;
-
         public readonly UnityEvent onClick = new UnityEvent();
 
         public Image image
@@ -65,9 +60,11 @@ namespace UnityEngine.UI
             get { return GetComponent<Image>(); }
         }
 
+        /// <summary>
+        /// No input reaches the game here, so the focus has nothing to steer.
+        /// </summary>
         public void Select()
         {
-            selected = this;
         }
     }
 
