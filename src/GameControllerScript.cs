@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -407,6 +408,10 @@ public class GameControllerScript : MonoBehaviour {
 	    //Twitter
         twitterButton.GetComponent<Button>().onClick.AddListener(() => {
             playSound.Play();
+            // The screen can only be read once the frame is drawn, so the shot waits for its end.
+            StartCoroutine(Share());
+            IEnumerator Share() {
+            yield return new WaitForEndOfFrame();
             Texture2D myScreenshot = new Texture2D(Screen.width, Screen.height);
             myScreenshot.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
             myScreenshot.Apply();
@@ -439,6 +444,7 @@ public class GameControllerScript : MonoBehaviour {
 					FB_TWInstance.Call("PostImageOnTwitter", imgPath, strMsgToPost);
 				}
 			}
+            }
 	    });
 
 	    //Settings

@@ -57,6 +57,9 @@ public class PauseScript : MonoBehaviour
         }
         else
         {
+            // A countdown still running stops, so the next resume counts from 3 again.
+            CancelInvoke("RestartGame");
+            restartCount = 3;
             ballena.EnableKeys(false);
             pauseText.gameObject.SetActive(true);
             pauseText.text = languageManager.GetTextValue("pause");

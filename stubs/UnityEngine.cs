@@ -2,6 +2,7 @@
 // components, the frame loop, time, screen, stored preferences and the few media types that the
 // game's scripts use. Nothing is drawn and no input is read; the host (example/) runs the frames.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -135,6 +136,7 @@ namespace UnityEngine
         }
 
         private static readonly List<Invocation> invokes = new List<Invocation>();
+        private static readonly List<IEnumerator> coroutines = new List<IEnumerator>();
         internal bool awoken;
         internal bool started;
 
@@ -151,6 +153,16 @@ namespace UnityEngine
         public void CancelInvoke(string methodName)
         {
             invokes.RemoveAll(i => i.target == this && i.method == methodName);
+        }
+
+        /// <summary>
+        /// Runs the routine up to its first yield; each yield waits for the end of the frame, as
+        /// WaitForEndOfFrame does.
+        /// </summary>
+        public void StartCoroutine(IEnumerator routine)
+        {
+            if (routine.MoveNext())
+                coroutines.Add(routine);
         }
 
         /// <summary>
@@ -178,6 +190,13 @@ namespace UnityEngine
             }
         }
 
+        internal static void RunCoroutines()
+        {
+            foreach (var routine in coroutines.ToList())
+                if (!routine.MoveNext())
+                    coroutines.Remove(routine);
+        }
+
         internal static void DropInvokes()
         {
             invokes.RemoveAll(i => !GameObject.all.Contains(i.target.gameObject));
@@ -190,11 +209,13 @@ namespace UnityEngine
     public static class Engine
     {
         public static readonly Dictionary<string, Action> sceneBuilders = new Dictionary<string, Action>();
+        // Whether the frame is drawn and its end reached, when the screen may be read.
+        internal static bool drawn;
 
         /// <summary>
         /// Runs one frame of the given real seconds: Awake for new behaviours, Start for those not
-        /// started, Update, the invokes that are due, then a scene load asked for. Answers whether
-        /// a scene was loaded.
+        /// started, Update, the invokes that are due, the coroutines at the frame's end, then a
+        /// scene load asked for. Answers whether a scene was loaded.
         /// </summary>
         public static bool Frame(float seconds = 1f / 60f)
         {
@@ -214,6 +235,9 @@ namespace UnityEngine
             foreach (var behaviour in behaviours.Where(b => b.started && b.enabled && b.gameObject.activeInHierarchy))
                 behaviour.Call("Update");
             MonoBehaviour.RunInvokes();
+            drawn = true;
+            MonoBehaviour.RunCoroutines();
+            drawn = false;
 
             if (SceneManager.pending == null)
                 return false;
@@ -486,6 +510,10 @@ namespace UnityEngine
     {
     }
 
+    public sealed class WaitForEndOfFrame
+    {
+    }
+
     /// <summary>
     /// Nothing plays or moves here: sounds and animations only take their calls.
     /// </summary>
@@ -551,9 +579,12 @@ namespace UnityEngine
 
         /// <summary>
         /// Nothing renders here, so the screen that is read is blank and the pixels stay as they are.
+        /// As in Unity, the screen is only read at the end of a drawn frame.
         /// </summary>
         public void ReadPixels(Rect source, int destX, int destY)
         {
+            if (!Engine.drawn)
+                Debug.Log("Error: ReadPixels was called to read pixels from system frame buffer, while not inside drawing frame.");
         }
 
         public void Apply()

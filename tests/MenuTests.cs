@@ -38,6 +38,7 @@ public class MenuTests : GameTest
         PlayerPrefs.SetInt(Constants.MAX_SCORE, 12);
         Start();
         Run("click twitterButton");
+        Assert.DoesNotContain("ReadPixels", log.ToString());
         var image = Path.Combine(data, "TwitterImage.png");
         Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, File.ReadAllBytes(image).Take(4));
         Assert.Contains("PostImageOnTwitter(" + image + ", I swam 12 points! Can you beat me? Android https://", log.ToString());
