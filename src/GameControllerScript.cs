@@ -596,8 +596,8 @@ public class GameControllerScript : MonoBehaviour {
 
                 // The shown score is the raw count times the multiplier, truncated. For example,
                 // 37 × 1.5 = 55.5 becomes 55.
-                float score = this.score * multiplier;
-                int scoreInt = (int) score;
+                float totalScore = score * multiplier;
+                int scoreInt = (int) totalScore;
 				if(scoreInt > CustomPlayerPrefs.GetInt("MAX_SCORE")){
 					CustomPlayerPrefs.SetInt("MAX_SCORE", scoreInt);
 		        	finalScoreText.GetComponent<Animator>().enabled = true;
@@ -838,11 +838,11 @@ public class GameControllerScript : MonoBehaviour {
         // The price keeps the first digit of the shown score and turns every other digit to 0. For
         // example, "347" costs 300.
         char firstChar = scoreText.text[0];
-		string money = string.Empty + firstChar;
+		string continueMoney = string.Empty + firstChar;
 		for(int i=1; i < scoreText.text.Length; i++){
-			money = money + "0";
+			continueMoney = continueMoney + "0";
 		}
-		continueMoneyText.text = money;
+		continueMoneyText.text = continueMoney;
 		continueButton.gameObject.SetActive(true);
         continueButton.GetComponent<Animator>().SetBool("gift", true);
 	}

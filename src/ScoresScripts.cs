@@ -48,13 +48,13 @@ public class ScoresScripts : MonoBehaviour
 
         if (scores != null)
         {
-            Player player;
+            Player rival;
             // An exact key match only, so a rival is announced when the current score equals
             // theirs.
-            scores.TryGetValue(currentScore, out player);
-            if (player != null)
+            scores.TryGetValue(currentScore, out rival);
+            if (rival != null)
             {
-                this.player.text = "#" + player.GetRank() + " " + player.GetName().ToUpper();
+                player.text = "#" + rival.GetRank() + " " + rival.GetName().ToUpper();
                 GetComponent<Animator>().SetTrigger("show");
                 newRecordSound.Play();
             }
