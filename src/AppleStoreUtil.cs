@@ -125,8 +125,7 @@ public class AppleStoreUtil
 
                     if (userIDs.Count > 0)
                     {
-                        var uIds = userIDs.ToArray();
-                        Social.LoadUsers(uIds, iUserProfiles =>
+                        Social.LoadUsers(userIDs.ToArray(), iUserProfiles =>
                         {
                             if (iUserProfiles.Length > 0)
                             {

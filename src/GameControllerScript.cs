@@ -544,8 +544,8 @@ public class GameControllerScript : MonoBehaviour {
          PlayerPrefs.SetInt("NEW_WHALE_BUTTON", 0);
 
         //Check batch event
-        bool tutorialMode = CustomPlayerPrefs.GetInt("TUTORIAL") == 1 ? true : false;
-        bool batchUnlock = CustomPlayerPrefs.GetInt("BATCH_UNLOCK") == 1 ? true : false;
+        bool tutorialMode = CustomPlayerPrefs.GetInt("TUTORIAL") == 1;
+        bool batchUnlock = CustomPlayerPrefs.GetInt("BATCH_UNLOCK") == 1;
         // The unlock notice is held back while the tutorial is active. It is only shown if there
         // is gold or ad removal to announce.
         if(!tutorialMode && batchUnlock){
@@ -771,16 +771,16 @@ public class GameControllerScript : MonoBehaviour {
 						foreach(int newWhale in newWhales){
 						    switch(newWhale) {
 				            case 1: case 2://100
-								show = money >= 100 ? true : false;
+								show = money >= 100;
 						    break; 
 				            case 3://200
-								show = money >= 200 ? true : false;
+								show = money >= 200;
 						    break; 
 							case 4: case 5: case 6: case 7: case 8://300
-								show = money >= 300 ? true : false;
+								show = money >= 300;
 						    break; 
 							case 9://400
-								show = money >= 400 ? true : false;
+								show = money >= 400;
 						    break; 
 							}
 							if(show){
@@ -877,7 +877,7 @@ public class GameControllerScript : MonoBehaviour {
 		money = CustomPlayerPrefs.GetInt("MONEY");
 	    moneyText.text = money.ToString();
 
-		bool tutorialMode = CustomPlayerPrefs.GetInt("TUTORIAL") == 1 ? true : false;
+		bool tutorialMode = CustomPlayerPrefs.GetInt("TUTORIAL") == 1;
 
 		if(tutorialMode){
 			scoreText.gameObject.SetActive(false);
